@@ -1,0 +1,9 @@
+namespace tetris
+{ 
+    // Cостояния игры
+    internal enum GameState
+    {
+        Game,
+        Menu
+    }
+}
