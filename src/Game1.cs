@@ -34,6 +34,7 @@ namespace tetris
         SoundEffect drop;
         SoundEffect strike;
         SoundEffect leftright2;
+        Song music;
 
         string result_score;
 
@@ -268,6 +269,7 @@ namespace tetris
             drop = Content.Load<SoundEffect>("drop");
             strike = Content.Load<SoundEffect>("strike");
             leftright2 = Content.Load<SoundEffect>("leftright2");
+            music = Content.Load<Song>("music");
 
             priroda2 = Content.Load<Texture2D>("priroda2"); 
 
@@ -281,6 +283,9 @@ namespace tetris
 
         protected override void Update(GameTime gameTime)
         {
+            if (music1 == 1 && MediaPlayer.State != MediaState.Playing) { MediaPlayer.Play(music); }
+            if (music1 == 0) { MediaPlayer.Stop(); }
+
             switch (gameState)
             {
                 case GameState.Game:
