@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Reflection;
 using Microsoft.Xna.Framework.Input;
-using tetris;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -49,6 +48,44 @@ namespace tetris.Tests
         public static FieldInfo Field(object owner, string name)
         {
             return owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic);
+        }
+
+        public int[,] Board
+        {
+            get { return Get<int[,]>("stakan"); }
+        }
+
+        // The cells of the playing area (rows 1 to 19, columns 2 to 10) that hold the value, as (row, column).
+        public List<(int, int)> Cells(int value)
+        {
+            List<(int, int)> cells = new List<(int, int)>();
+            for (int i = 1; i < 20; i++)
+                for (int j = 2; j < 11; j++)
+                    if (Board[i, j] == value) { cells.Add((i, j)); }
+            return cells;
+        }
+
+        // Empties the playing area.
+        public void ClearBoard()
+        {
+            for (int i = 1; i < 20; i++)
+                for (int j = 2; j < 11; j++)
+                    Board[i, j] = 1;
+        }
+
+        // Runs frames until the condition holds, at most about ten seconds of play.
+        public void Until(Func<bool> condition)
+        {
+            for (int n = 0; n < 600 && !condition(); n++) { Frame(); }
+            Assert.True(condition());
+        }
+
+        // Moves the menu's marker down to the item and chooses it.
+        public void Choose(string name)
+        {
+            for (int n = 0; n < Menu.Items.Count && Menu.Items[CurrentItem].Name != name; n++) { Press(Keys.Down); }
+            Assert.Equal(name, Menu.Items[CurrentItem].Name);
+            Press(Keys.Enter);
         }
 
         public MenuSystem.Menu Menu
