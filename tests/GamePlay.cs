@@ -58,10 +58,16 @@ namespace tetris.Tests
         // The cells of the playing area (rows 1 to 19, columns 2 to 10) that hold the value, as (row, column).
         public List<(int, int)> Cells(int value)
         {
+            return Cells(Board, value, 1, 2, 20, 11);
+        }
+
+        // The cells of the grid, from row top and column left up to bottom and right, that hold the value.
+        public static List<(int, int)> Cells(int[,] grid, int value, int top, int left, int bottom, int right)
+        {
             List<(int, int)> cells = new List<(int, int)>();
-            for (int i = 1; i < 20; i++)
-                for (int j = 2; j < 11; j++)
-                    if (Board[i, j] == value) { cells.Add((i, j)); }
+            for (int i = top; i < bottom; i++)
+                for (int j = left; j < right; j++)
+                    if (grid[i, j] == value) { cells.Add((i, j)); }
             return cells;
         }
 

@@ -195,21 +195,12 @@ namespace tetris.Tests
                     // The first landing draws no preview, so the check begins at the third.
                     if (landing > 2)
                     {
-                        Assert.Equal(Shape(Cells(preview)), Shape(play.Cells(3)));
+                        Assert.Equal(Shape(GamePlay.Cells(preview, 3, 0, 0, 5, 5)), Shape(play.Cells(3)));
                     }
                     preview = (int[,])play.Get<int[,]>("stakan2").Clone();
                     foreach ((int i, int j) in play.Cells(5)) { play.Board[i, j] = 1; }
                 }
             }
-        }
-
-        static List<(int, int)> Cells(int[,] grid)
-        {
-            List<(int, int)> cells = new List<(int, int)>();
-            for (int i = 0; i < 5; i++)
-                for (int j = 0; j < 5; j++)
-                    if (grid[i, j] == 3) { cells.Add((i, j)); }
-            return cells;
         }
 
         static IEnumerable<(int, int)> Shape(List<(int, int)> cells)
