@@ -209,6 +209,7 @@ namespace tetris
 
             game_over = 0; 
             lvl = 1;
+            minutes = 0;
             summa = 0;
 
             // The fresh board already holds a falling piece (the 3 cells in rows 1 to 3). It drops

@@ -221,6 +221,14 @@ namespace tetris.Tests
                 play.Frame();
                 Assert.Equal(2, play.Get<int>("lvl"));
                 Assert.Equal(0.9, play.Get<double>("skorost"));
+
+                // Time left over from an ended game does not carry into a new one.
+                play.Set("game_over", 1);
+                play.Set("minutes", 5.0);
+                play.Press(Keys.Escape);
+                play.Choose("Start Game");
+                play.Frame();
+                Assert.Equal(1, play.Get<int>("lvl"));
             }
         }
 
