@@ -583,9 +583,11 @@ namespace tetris
             i = (b3 - b4) + 1;
             j = (b1 - b2) + 1;
             int z1 = -1;
-            int z2 = -1;
-            // Copies the bounding box into the top-left of stakan_a. Cells outside the box stay 0.
-            // The piece must fit in 4x4, otherwise the indexes overrun the array.
+            int z2 = (4 - i) / 2 - 1;
+            // Copies the bounding box into the left of stakan_a from row (4 - i) / 2, so a piece one
+            // or two rows high sits in the middle rows and its turns do not walk it sideways. Cells
+            // outside the box stay 0. The piece must fit in 4x4, otherwise the indexes overrun the
+            // array.
             for (int k1 = b4; k1 < (b4 + i); k1++)
             {
                 z2 = z2 + 1;

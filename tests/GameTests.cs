@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading.Tasks;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
 using Xunit;
@@ -41,6 +42,15 @@ namespace tetris.Tests
                 Assert.Equal("Start Game", play.Menu.Items[play.CurrentItem].Name);
                 play.Press(Keys.Up);
                 Assert.Equal("Exit Game", play.Menu.Items[play.CurrentItem].Name);
+
+                // An inactive current item with no key pressed, then all items inactive, then none.
+                play.Menu.Items[6].Active = false;
+                Assert.True(Task.Run(() => play.Menu.Update()).Wait(5000));
+                Assert.Equal("Start Game", play.Menu.Items[play.CurrentItem].Name);
+                play.Menu.Items.ForEach(item => item.Active = false);
+                Assert.True(Task.Run(() => play.Menu.Update()).Wait(5000));
+                play.Menu.Items.Clear();
+                Assert.True(Task.Run(() => play.Menu.Update()).Wait(5000));
             }
         }
 
@@ -79,6 +89,13 @@ namespace tetris.Tests
                 foreach (int row in new[] { 1, 2, 3, 4 }) { play.Board[row, 4] = 3; }
                 play.Press(Keys.Up);
                 Assert.Equal(new[] { (1, 3), (1, 4), (1, 5), (1, 6) }, play.Cells(3));
+                play.Press(Keys.Up);
+                Assert.Equal(new[] { (1, 4), (2, 4), (3, 4), (4, 4) }, play.Cells(3));
+
+                play.ClearBoard();
+                foreach (var cell in new[] { (1, 5), (1, 6), (2, 5), (2, 6) }) { play.Board[cell.Item1, cell.Item2] = 3; }
+                play.Press(Keys.Up);
+                Assert.Equal(new[] { (1, 5), (1, 6), (2, 5), (2, 6) }, play.Cells(3));
 
                 // The turn writes one column further left, so an upright bar against the wall stays.
                 play.ClearBoard();

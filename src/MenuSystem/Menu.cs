@@ -35,7 +35,7 @@ class Menu
             // текущее состояние клавиатуры
         KeyboardState state = Keyboard.GetState();
             // если нажат Enter, то вызвать событие нажатия текущего пункта меню
-        if (state.IsKeyDown(Keys.Enter))
+        if (state.IsKeyDown(Keys.Enter) && oldState.IsKeyUp(Keys.Enter))
             Items[currentItem].Onclick();
 
             //указатель меню
@@ -49,10 +49,9 @@ class Menu
         currentItem += shift;
 
         bool WasFind = false;
-        // Wraps past either end and steps over inactive items in the same direction. With no key
-        // pressed shift is 0, so an inactive current item would loop forever. An empty list or all
-        // items inactive never ends either.
-        while (!WasFind)
+        // Wraps past either end and steps over inactive items in the same direction, or down when no
+        // key is pressed. An empty list or all items inactive leaves the marker where it is.
+        while (!WasFind && Items.Count > 0)
         {
             if (currentItem<0)
             {
@@ -62,9 +61,9 @@ class Menu
             {
                 currentItem = 0;
             }
-            else if (!Items[currentItem].Active)
+            else if (!Items[currentItem].Active && Items.Exists(item => item.Active))
             {
-                currentItem += shift;
+                currentItem += (shift == 0) ? 1 : shift;
             }
             else
                 WasFind = true;
