@@ -181,6 +181,7 @@ namespace tetris
         private void musicGameOff_Click(object sender, EventArgs e)
         {
             music1 = 0; 
+            MediaPlayer.Stop();
         }
 
         private void soundGameOn_Click(object sender, EventArgs e)
@@ -285,7 +286,6 @@ namespace tetris
         protected override void Update(GameTime gameTime)
         {
             if (music1 == 1 && MediaPlayer.State != MediaState.Playing) { MediaPlayer.Play(music); }
-            if (music1 == 0) { MediaPlayer.Stop(); }
 
             switch (gameState)
             {
