@@ -14,9 +14,9 @@ namespace tetris
         GraphicsDeviceManager graphics;
         SpriteBatch spriteBatch;
 
-        Texture2D s2_2;
-        Texture2D s1_1;
-        Texture2D s0_0;
+        Texture2D border;
+        Texture2D full;
+        Texture2D empty;
 
         Texture2D priroda2;
         KeyboardState oldstate;
@@ -262,9 +262,9 @@ namespace tetris
         {
             spriteBatch = new SpriteBatch(GraphicsDevice);
 
-            s1_1 = Content.Load<Texture2D>("full"); 
-            s0_0 = Content.Load<Texture2D>("empty"); 
-            s2_2 = Content.Load<Texture2D>("border");
+            full = Content.Load<Texture2D>("full"); 
+            empty = Content.Load<Texture2D>("empty"); 
+            border = Content.Load<Texture2D>("border");
             font = Content.Load<SpriteFont>("gamefont");
 
             rotate = Content.Load<SoundEffect>("rotate");
@@ -519,15 +519,15 @@ namespace tetris
                 {
                     if (stakan[i, j] == 1) 
                     {
-                        spriteBatch.Draw(s0_0, new Vector2(30 + j * 23, 110 + i * 23), Color.White);  
+                        spriteBatch.Draw(empty, new Vector2(30 + j * 23, 110 + i * 23), Color.White);  
                     }
                     if (stakan[i, j] == 5) 
                     {
-                        spriteBatch.Draw(s2_2, new Vector2(30 + j * 23, 110 + i * 23), Color.White);
+                        spriteBatch.Draw(border, new Vector2(30 + j * 23, 110 + i * 23), Color.White);
                     }
                     if (stakan[i, j] == 3)
                     {
-                        spriteBatch.Draw(s1_1, new Vector2(30 + j * 23, 110 + i * 23), Color.White);
+                        spriteBatch.Draw(full, new Vector2(30 + j * 23, 110 + i * 23), Color.White);
                     }
                 }
             }
@@ -546,7 +546,7 @@ namespace tetris
                 {
                     if (stakan2[i, j] == 3) 
                     {
-                        spriteBatch.Draw(s1_1, new Vector2(20 + j * 23, 15 + i * 23), Color.White);
+                        spriteBatch.Draw(full, new Vector2(20 + j * 23, 15 + i * 23), Color.White);
                     }
                 }
             }
