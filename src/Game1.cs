@@ -426,7 +426,7 @@ namespace tetris
             spriteBatch.End();
 
             spriteBatch.Begin();
-            ris_1();
+            draw_stakan();
             spriteBatch.End();
 
             spriteBatch.Begin();
@@ -442,11 +442,11 @@ namespace tetris
             spriteBatch.End();
                         
             spriteBatch.Begin();
-            score_vivod(game_over);
+            draw_game_over(game_over);
             spriteBatch.End();
 
             spriteBatch.Begin();
-            ris_2();
+            draw_stakan2();
             spriteBatch.End();
 
             spriteBatch.Begin();
@@ -470,7 +470,7 @@ namespace tetris
             }
         }
 
-        private void score_vivod(int x)
+        private void draw_game_over(int x)
         {
             if (x == 1) { spriteBatch.DrawString(font, "GAME OVER ", new Vector2(131, 290), Color.White); }
         }
@@ -509,7 +509,7 @@ namespace tetris
         /// Draws board rows 1 to 20 and columns 1 to 11, so one ring of the surrounding 5 cells
         /// shows as border. Each cell is 23 px. Column 1, row 1 lands at (53, 133).
         /// </summary>
-        private void ris_1()
+        private void draw_stakan()
         {
 
             for (int i = 1; i < high_stakan +1; i++) 
@@ -536,7 +536,7 @@ namespace tetris
         /// <summary>
         /// Draws only the preview's piece cells, 23 px apart, from (20, 15).
         /// </summary>
-        private void ris_2()
+        private void draw_stakan2()
         {
 
             for (int i = 0; i < 5; i++) 
@@ -1942,7 +1942,7 @@ namespace tetris
         /// </summary>
         private void figure_1()
         {
-            game_over1();  
+            check_game_over();  
 
             stakan[1, 6] = 3; 
             stakan[1, 7] = 3;
@@ -1952,7 +1952,7 @@ namespace tetris
 
         private void figure_2()
         {
-            game_over1();  
+            check_game_over();  
 
             stakan[2, 4] = 3; 
             stakan[2, 5] = 3;
@@ -1962,7 +1962,7 @@ namespace tetris
 
         private void figure_3()
         {
-            game_over1();  
+            check_game_over();  
 
             stakan[1, 4] = 3; 
             stakan[1, 5] = 3;
@@ -1972,7 +1972,7 @@ namespace tetris
 
         private void figure_4()
         {
-            game_over1(); 
+            check_game_over(); 
 
             stakan[1, 4] = 3; 
             stakan[1, 5] = 3;
@@ -1982,7 +1982,7 @@ namespace tetris
 
         private void figure_5()
         {
-            game_over1();  
+            check_game_over();  
 
             stakan[1, 4] = 3; 
             stakan[2, 4] = 3;
@@ -1992,7 +1992,7 @@ namespace tetris
 
         private void figure_6()
         {
-            game_over1();  
+            check_game_over();  
 
             stakan[1, 4] = 3; 
             stakan[2, 4] = 3;
@@ -2002,7 +2002,7 @@ namespace tetris
 
         private void figure_7()
         {
-            game_over1();  
+            check_game_over();  
 
             stakan[1, 4] = 3; 
             stakan[2, 4] = 3;
@@ -2012,7 +2012,7 @@ namespace tetris
 
         private void figure_8()
         {
-            game_over1();  
+            check_game_over();  
 
             stakan[1, 5] = 3; 
             stakan[2, 5] = 3;
@@ -2022,7 +2022,7 @@ namespace tetris
 
         private void figure_9()
         {
-            game_over1();  
+            check_game_over();  
 
             stakan[1, 5] = 3; 
             stakan[2, 5] = 3;     
@@ -2030,7 +2030,7 @@ namespace tetris
 
         private void figure_10()
         {
-            game_over1();  
+            check_game_over();  
 
             stakan[1, 5] = 3; 
             stakan[2, 5] = 3; 
@@ -2040,7 +2040,7 @@ namespace tetris
 
         private void figure_11()
         {
-            game_over1();  
+            check_game_over();  
 
             stakan[1, 4] = 3; 
             stakan[2, 4] = 3; 
@@ -2051,7 +2051,7 @@ namespace tetris
 
         private void figure_12()
         {
-            game_over1();  
+            check_game_over();  
 
             stakan[1, 5] = 3; 
             stakan[2, 5] = 3;
@@ -2060,7 +2060,7 @@ namespace tetris
 
         private void figure_13()
         {
-            game_over1();  
+            check_game_over();  
 
             stakan[1, 5] = 3; 
             stakan[2, 4] = 3; 
@@ -2071,7 +2071,7 @@ namespace tetris
 
         private void figure_14()
         {
-            game_over1();
+            check_game_over();
 
             stakan[1, 5] = 3;
             stakan[2, 5] = 3;
@@ -2080,7 +2080,7 @@ namespace tetris
 
         private void figure_15()
         {
-            game_over1();  
+            check_game_over();  
 
             stakan[1, 6] = 3; 
             stakan[1, 5] = 3; 
@@ -2091,7 +2091,7 @@ namespace tetris
 
         private void figure_16()
         {
-            game_over1();  
+            check_game_over();  
 
             stakan[1, 6] = 3; 
             stakan[1, 5] = 3; 
@@ -2240,7 +2240,7 @@ namespace tetris
         /// Ends the game when a landed block or wall occupies the spawn area, rows 1 to 4 of
         /// columns 3 to 5. Columns 6 and 7 are not checked, even though some shapes spawn there.
         /// </summary>
-        private void game_over1()
+        private void check_game_over()
         {
             if (stakan[1, 5] == 5 ||
                 stakan[2, 5] == 5 ||
