@@ -22,7 +22,7 @@ namespace tetris
         KeyboardState oldstate;
         SpriteFont font; 
 
-        int sound1;
+        int sound_on;
         
         double seconds;
         double minutes;
@@ -39,11 +39,11 @@ namespace tetris
         string result_score;
 
         int game_over;
-        int padenie;
-        int padenie2;
+        int padenie_space;
+        int padenie_down;
         int summa;
 
-        int music1 = 1;
+        int music_on = 1;
         /// <summary>
         /// Seconds between automatic one-row drops. A smaller value means faster play.
         /// </summary>
@@ -63,7 +63,7 @@ namespace tetris
         /// piece.
         /// </summary>
         int zahod = -1; 
-        Random slu = new Random();
+        Random random = new Random();
 
         /// <summary>
         /// The playing area spans 19 rows and 9 columns, not 20 by 11. These values are also loop
@@ -175,23 +175,23 @@ namespace tetris
 
         private void musicGameOn_Click(object sender, EventArgs e)
         {
-            music1 = 1; 
+            music_on = 1; 
         }
 
         private void musicGameOff_Click(object sender, EventArgs e)
         {
-            music1 = 0; 
+            music_on = 0; 
             MediaPlayer.Stop();
         }
 
         private void soundGameOn_Click(object sender, EventArgs e)
         {
-            sound1 = 1; 
+            sound_on = 1; 
         }
 
         private void soundGameOff_Click(object sender, EventArgs e)
         {
-            sound1 = 0;  
+            sound_on = 0;  
         }  
 
         /// <summary>
@@ -285,7 +285,7 @@ namespace tetris
 
         protected override void Update(GameTime gameTime)
         {
-            if (music1 == 1 && MediaPlayer.State != MediaState.Playing) { MediaPlayer.Play(music); }
+            if (music_on == 1 && MediaPlayer.State != MediaState.Playing) { MediaPlayer.Play(music); }
 
             switch (gameState)
             {
@@ -318,22 +318,22 @@ namespace tetris
             // The level interval is reapplied only while neither fast-drop flag is set. Otherwise
             // the 0.04 set by Space or Down would be reset every frame. Level 1 is 1 s and level
             // 16 is 0.04 s. Past level 16 no line matches, so skorost keeps its last value.
-            if (lvl == 1 && padenie == 0 && padenie2 == 0) { skorost = 1; }
-            if (lvl == 2 && padenie == 0 && padenie2 == 0) { skorost = 0.9; }
-            if (lvl == 3 && padenie == 0 && padenie2 == 0) { skorost = 0.8; }
-            if (lvl == 4 && padenie == 0 && padenie2 == 0) { skorost = 0.7; }
-            if (lvl == 5 && padenie == 0 && padenie2 == 0) { skorost = 0.6; }
-            if (lvl == 6 && padenie == 0 && padenie2 == 0) { skorost = 0.5; }
-            if (lvl == 7 && padenie == 0 && padenie2 == 0) { skorost = 0.4; }
-            if (lvl == 8 && padenie == 0 && padenie2 == 0) { skorost = 0.3; }
-            if (lvl == 9 && padenie == 0 && padenie2 == 0) { skorost = 0.2; }
-            if (lvl == 10 && padenie == 0 && padenie2 == 0) { skorost = 0.1; }
-            if (lvl == 11 && padenie == 0 && padenie2 == 0) { skorost = 0.09; }
-            if (lvl == 12 && padenie == 0 && padenie2 == 0) { skorost = 0.08; }
-            if (lvl == 13 && padenie == 0 && padenie2 == 0) { skorost = 0.07; }
-            if (lvl == 14 && padenie == 0 && padenie2 == 0) { skorost = 0.06; }
-            if (lvl == 15 && padenie == 0 && padenie2 == 0) { skorost = 0.05; }
-            if (lvl == 16 && padenie == 0 && padenie2 == 0) { skorost = 0.04; }
+            if (lvl == 1 && padenie_space == 0 && padenie_down == 0) { skorost = 1; }
+            if (lvl == 2 && padenie_space == 0 && padenie_down == 0) { skorost = 0.9; }
+            if (lvl == 3 && padenie_space == 0 && padenie_down == 0) { skorost = 0.8; }
+            if (lvl == 4 && padenie_space == 0 && padenie_down == 0) { skorost = 0.7; }
+            if (lvl == 5 && padenie_space == 0 && padenie_down == 0) { skorost = 0.6; }
+            if (lvl == 6 && padenie_space == 0 && padenie_down == 0) { skorost = 0.5; }
+            if (lvl == 7 && padenie_space == 0 && padenie_down == 0) { skorost = 0.4; }
+            if (lvl == 8 && padenie_space == 0 && padenie_down == 0) { skorost = 0.3; }
+            if (lvl == 9 && padenie_space == 0 && padenie_down == 0) { skorost = 0.2; }
+            if (lvl == 10 && padenie_space == 0 && padenie_down == 0) { skorost = 0.1; }
+            if (lvl == 11 && padenie_space == 0 && padenie_down == 0) { skorost = 0.09; }
+            if (lvl == 12 && padenie_space == 0 && padenie_down == 0) { skorost = 0.08; }
+            if (lvl == 13 && padenie_space == 0 && padenie_down == 0) { skorost = 0.07; }
+            if (lvl == 14 && padenie_space == 0 && padenie_down == 0) { skorost = 0.06; }
+            if (lvl == 15 && padenie_space == 0 && padenie_down == 0) { skorost = 0.05; }
+            if (lvl == 16 && padenie_space == 0 && padenie_down == 0) { skorost = 0.04; }
 
             seconds += gameTime.ElapsedGameTime.TotalSeconds;
             // minutes grows in fractions of a minute. It passes 1 about sixty seconds after the
@@ -367,7 +367,7 @@ namespace tetris
 
             if (kstate.IsKeyDown(Keys.Left) && oldstate.IsKeyUp(Keys.Left))
             {
-                if (game_over != 1 && sound1 == 1) { leftright2.Play(); }
+                if (game_over != 1 && sound_on == 1) { leftright2.Play(); }
 
                 // The move happens only when no piece cell has a wall or landed block directly to
                 // its left.
@@ -376,7 +376,7 @@ namespace tetris
 
             if (kstate.IsKeyDown(Keys.Right) && oldstate.IsKeyUp(Keys.Right))
             {
-                if (game_over != 1 && sound1 == 1) { leftright2.Play(); }
+                if (game_over != 1 && sound_on == 1) { leftright2.Play(); }
 
                 if (verify_right() <= 0) { move_right(); }
             }
@@ -387,17 +387,17 @@ namespace tetris
             }
 
             // Space holds the fastest interval until the piece lands, because zamena clears
-            // padenie.
+            // padenie_space.
             if (kstate.IsKeyDown(Keys.Space) && oldstate.IsKeyUp(Keys.Space))
             {
                 skorost = 0.04;
-                padenie = 1; 
+                padenie_space = 1; 
             }
 
-            // Releasing Down clears padenie2. If Space is not also active, the next frame restores
-            // the level interval.
-            if (kstate.IsKeyDown(Keys.Down)) { skorost = 0.04; padenie2 = 1; }
-            if (kstate.IsKeyUp(Keys.Down)) { padenie2 = 0; }
+            // Releasing Down clears padenie_down. If Space is not also active, the next frame
+            // restores the level interval.
+            if (kstate.IsKeyDown(Keys.Down)) { skorost = 0.04; padenie_down = 1; }
+            if (kstate.IsKeyUp(Keys.Down)) { padenie_down = 0; }
             // Saved for edge detection on the next frame.
             oldstate = kstate;
         }
@@ -559,7 +559,7 @@ namespace tetris
         /// </summary>
         private void rotate_figure()
         {
-            if (game_over != 1 && sound1 == 1) { rotate.Play(); } 
+            if (game_over != 1 && sound_on == 1) { rotate.Play(); } 
 
             int i;
             int j;
@@ -736,8 +736,8 @@ namespace tetris
             // glob_figura2 waits as the next one. No preview is drawn on this call.
             if (zahod == 0)
             {
-                a = slu.Next(1, 21);
-                b = slu.Next(1, 21);
+                a = random.Next(1, 21);
+                b = random.Next(1, 21);
 
                 glob_figura1 = a;
                 glob_figura2 = b;
@@ -769,7 +769,7 @@ namespace tetris
             // preview shape appears.
             if (zahod == 1)
             {
-                b = slu.Next(1, 21);
+                b = random.Next(1, 21);
                 glob_figura3 = b;
 
                 // The body of every block below is the same preview table. Only the spawned shape
@@ -1300,7 +1300,7 @@ namespace tetris
             // branches alternate.
             if (zahod == 2)
             {
-                a = slu.Next(1, 21);
+                a = random.Next(1, 21);
                 glob_figura2 = a;
                 zahod = 0;
 
@@ -1833,7 +1833,7 @@ namespace tetris
         /// </summary>
         private void move_down()
         {
-            if (game_over != 1 && sound1 == 1) { rotate.Play(); } 
+            if (game_over != 1 && sound_on == 1) { rotate.Play(); } 
 
             // Walks rows from the bottom up so each piece cell moves down once. Moving top-down
             // would carry a cell through every row in a single step.
@@ -1892,7 +1892,7 @@ namespace tetris
         /// </summary>
         private void zamena() 
         {
-            if (game_over != 1 && sound1 == 1) { drop.Play(); }
+            if (game_over != 1 && sound_on == 1) { drop.Play(); }
 
             stakan2 = new int[,]
             {
@@ -1903,7 +1903,7 @@ namespace tetris
                 {1,1,1,1,1}      
             };
 
-            padenie = 0; 
+            padenie_space = 0; 
 
             // Same level table as at the top of UpdateGameLogic. This copy ignores the Down flag,
             // so the next piece starts at level speed even if Down is still held.
@@ -2341,7 +2341,7 @@ namespace tetris
                 }
             }
 
-            if (sound1 == 1) { strike.Play(); }
+            if (sound_on == 1) { strike.Play(); }
 
             // Scores the cleared row by its position before the shift. The same row index scores
             // the same at a given level.

@@ -203,7 +203,7 @@ namespace tetris.Tests
         {
             using (GamePlay play = StartGame())
             {
-                play.Set("slu", new System.Random(7));
+                play.Set("random", new System.Random(7));
                 int[,] preview = new int[5, 5];
                 for (int landing = 1; landing <= 4; landing++)
                 {
@@ -303,11 +303,11 @@ namespace tetris.Tests
         {
             using (GamePlay play = new GamePlay())
             {
-                Assert.Equal(0, play.Get<int>("sound1"));
+                Assert.Equal(0, play.Get<int>("sound_on"));
                 play.Choose("sound Game On");
-                Assert.Equal(1, play.Get<int>("sound1"));
+                Assert.Equal(1, play.Get<int>("sound_on"));
                 play.Choose("sound Game Off");
-                Assert.Equal(0, play.Get<int>("sound1"));
+                Assert.Equal(0, play.Get<int>("sound_on"));
 
                 Assert.Equal(MediaState.Playing, MediaPlayer.State);
                 play.Choose("Music Game Off");
