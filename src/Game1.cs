@@ -561,37 +561,36 @@ namespace tetris
         {
             if (game_over != 1 && sound_on == 1) { rotate.Play(); } 
 
-            int i;
-            int j;
+            int height;
+            int width;
             int[,] stakan_a = new int[4, 4]; 
             int[,] stakan_b = new int[4, 4]; 
-            int b1 = 0; 
-            int b2 = 200;
-            int b3 = 0;
-            int b4 = 200;
+            int right = 0; 
+            int left = 200;
+            int bottom = 0;
+            int top = 200;
 
-            // Finds the piece's bounding box: b1 is the rightmost column, b2 the leftmost column,
-            // b3 the lowest row and b4 the highest row. Their start values of 0 and 200 are
-            // replaced by the first 3 found.
+            // Finds the piece's bounding box. The start values of 0 and 200 are replaced by the first
+            // 3 found.
             for (int k = 0; k < high_stakan; k++)
             {
-                for (int l = 0; l < width_stakan; l++) { if (stakan[k, l] == 3 && l > b1) { b1 = l; } }
-                for (int l = 0; l < width_stakan; l++) { if (stakan[k, l] == 3 && l < b2) { b2 = l; } }
-                for (int l = 0; l < width_stakan; l++) { if (stakan[k, l] == 3 && k > b3) { b3 = k; } }
-                for (int l = 0; l < width_stakan; l++) { if (stakan[k, l] == 3 && k < b4) { b4 = k; } }
+                for (int l = 0; l < width_stakan; l++) { if (stakan[k, l] == 3 && l > right) { right = l; } }
+                for (int l = 0; l < width_stakan; l++) { if (stakan[k, l] == 3 && l < left) { left = l; } }
+                for (int l = 0; l < width_stakan; l++) { if (stakan[k, l] == 3 && k > bottom) { bottom = k; } }
+                for (int l = 0; l < width_stakan; l++) { if (stakan[k, l] == 3 && k < top) { top = k; } }
             }
-            i = (b3 - b4) + 1;
-            j = (b1 - b2) + 1;
+            height = (bottom - top) + 1;
+            width = (right - left) + 1;
             int z1 = -1;
-            int z2 = (4 - i) / 2 - 1;
-            // Copies the bounding box into the left of stakan_a from row (4 - i) / 2, so a piece one
-            // or two rows high sits in the middle rows and its turns do not walk it sideways. Cells
-            // outside the box stay 0. The piece must fit in 4x4, otherwise the indexes overrun the
-            // array.
-            for (int k1 = b4; k1 < (b4 + i); k1++)
+            int z2 = (4 - height) / 2 - 1;
+            // Copies the bounding box into the left of stakan_a from row (4 - height) / 2, so a piece
+            // one or two rows high sits in the middle rows and its turns do not walk it sideways.
+            // Cells outside the box stay 0. The piece must fit in 4x4, otherwise the indexes overrun
+            // the array.
+            for (int k1 = top; k1 < (top + height); k1++)
             {
                 z2 = z2 + 1;
-                for (int l1 = b2; l1 < (b2 + j); l1++)
+                for (int l1 = left; l1 < (left + width); l1++)
                 {
                     z1 = z1 + 1;
                     stakan_a[z2, z1] = stakan[k1, l1]; 
@@ -630,26 +629,20 @@ namespace tetris
 
             int i1 = -1;
             int j1 = -1;
-            int m = 0;
+            int blocked = 0;
             // Checks the full 4x4 target area, not only the cells the piece will occupy. A wall or
             // landed block anywhere in the area blocks the turn.
-            for (int k = b4; k < (b4 + 4); k++)
+            for (int k = top; k < (top + 4); k++)
             {
-                i1 = i1 + 1;
-                for (int l = b2; l < (b2 + 4); l++)
+                for (int l = left; l < (left + 4); l++)
                 {
-                    j1 = j1 + 1;
-                    if (stakan[k, l - 1] == 5) { m = 1; } 
+                    if (stakan[k, l - 1] == 5) { blocked = 1; } 
                 }
-                j1 = -1;
             }
-
-            i1 = -1;
-            j1 = -1;
 
             // Old piece cells are erased only when the turn goes ahead. Otherwise the board is
             // left untouched.
-            if (m == 0)
+            if (blocked == 0)
             {
                 for (int k = 0; k < high_stakan; k++)
                 {
@@ -660,14 +653,14 @@ namespace tetris
                 }
             }
 
-            if (m == 0)
+            if (blocked == 0)
             {
-                // Writes all 16 cells back, including empties, over rows b4 to b4 + 3 and columns
-                // b2 - 1 to b2 + 2.
-                for (int k = b4; k < (b4 + 4); k++)
+                // Writes all 16 cells back, including empties, over rows top to top + 3 and columns
+                // left - 1 to left + 2.
+                for (int k = top; k < (top + 4); k++)
                 {
                     i1 = i1 + 1;
-                    for (int l = b2; l < (b2 + 4); l++)
+                    for (int l = left; l < (left + 4); l++)
                     {
                         j1 = j1 + 1;
                         stakan[k, l - 1] = stakan_a[i1, j1];
