@@ -9,7 +9,7 @@ using System.IO;
 
 namespace tetris
 {
-    public class Game1 : Microsoft.Xna.Framework.Game
+    public class Game1 : Game
     {
         GraphicsDeviceManager graphics;
         SpriteBatch spriteBatch;
@@ -466,7 +466,7 @@ namespace tetris
             
             using (StreamWriter sw = new StreamWriter("result_score.txt", true))
             {
-                sw.WriteLine(Convert.ToString(summa));
+                sw.WriteLine(summa);
             }
         }
 
@@ -722,18 +722,12 @@ namespace tetris
         {
             zahod = zahod + 1;
 
-            int a;
-            int b;
-            
             // First call only: draws both codes. The first becomes the current piece and
             // glob_figura2 waits as the next one. No preview is drawn on this call.
             if (zahod == 0)
             {
-                a = random.Next(1, 21);
-                b = random.Next(1, 21);
-
-                glob_figura1 = a;
-                glob_figura2 = b;
+                glob_figura1 = random.Next(1, 21);
+                glob_figura2 = random.Next(1, 21);
 
                 if (glob_figura1 == 1) { figure_1(); }
                 if (glob_figura1 == 2) { figure_2(); }
@@ -762,8 +756,7 @@ namespace tetris
             // preview shape appears.
             if (zahod == 1)
             {
-                b = random.Next(1, 21);
-                glob_figura3 = b;
+                glob_figura3 = random.Next(1, 21);
 
                 // The body of every block below is the same preview table. Only the spawned shape
                 // differs, picked by the outer code.
@@ -1293,8 +1286,7 @@ namespace tetris
             // branches alternate.
             if (zahod == 2)
             {
-                a = random.Next(1, 21);
-                glob_figura2 = a;
+                glob_figura2 = random.Next(1, 21);
                 zahod = 0;
 
                 if (glob_figura3 == 1)
