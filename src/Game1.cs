@@ -570,8 +570,8 @@ namespace tetris
             int bottom = 0;
             int top = 200;
 
-            // Finds the piece's bounding box. The start values of 0 and 200 are replaced by the first
-            // 3 found.
+            // Finds the piece's bounding box. The start values of 0 and 200 are replaced by the
+            // first 3 found.
             for (int k = 0; k < high_stakan; k++)
             {
                 for (int l = 0; l < width_stakan; l++) { if (stakan[k, l] == 3 && l > right) { right = l; } }

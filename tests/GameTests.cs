@@ -84,6 +84,9 @@ namespace tetris.Tests
                 foreach (int row in new[] { 1, 2, 3, 4 }) { play.Board[row, 2] = 3; }
                 play.Press(Keys.Left);
                 Assert.Equal(new[] { (1, 2), (2, 2), (3, 2), (4, 2) }, play.Cells(3));
+                // The turn writes one column further left, so an upright bar against the wall stays.
+                play.Press(Keys.Up);
+                Assert.Equal(new[] { (1, 2), (2, 2), (3, 2), (4, 2) }, play.Cells(3));
 
                 play.ClearBoard();
                 foreach (int row in new[] { 1, 2, 3, 4 }) { play.Board[row, 4] = 3; }
@@ -96,12 +99,6 @@ namespace tetris.Tests
                 foreach (var cell in new[] { (1, 5), (1, 6), (2, 5), (2, 6) }) { play.Board[cell.Item1, cell.Item2] = 3; }
                 play.Press(Keys.Up);
                 Assert.Equal(new[] { (1, 5), (1, 6), (2, 5), (2, 6) }, play.Cells(3));
-
-                // The turn writes one column further left, so an upright bar against the wall stays.
-                play.ClearBoard();
-                foreach (int row in new[] { 1, 2, 3, 4 }) { play.Board[row, 2] = 3; }
-                play.Press(Keys.Up);
-                Assert.Equal(new[] { (1, 2), (2, 2), (3, 2), (4, 2) }, play.Cells(3));
             }
         }
 
